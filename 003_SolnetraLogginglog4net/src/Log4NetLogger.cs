@@ -12,6 +12,21 @@ namespace Solnetra.Logging.log4net
         {
             Log = options.Log;
         }
+
+        public void Debug(LoggerBehaviour behaviour, object message) => ProcessMessage(Log.Debug, behaviour, message, null);
+        public void Debug(LoggerBehaviour behaviour, object message, Exception exception) => ProcessMessage(Log.Debug, behaviour, message, exception);
+
+        public void Info(LoggerBehaviour behaviour, object message) => ProcessMessage(Log.Info, behaviour, message, null);
+        public void Info(LoggerBehaviour behaviour, object message, Exception exception) => ProcessMessage(Log.Info, behaviour, message, exception);
+
+        public void Warn(LoggerBehaviour behaviour, object message) => ProcessMessage(Log.Warn, behaviour, message, null);
+        public void Warn(LoggerBehaviour behaviour, object message, Exception exception) => ProcessMessage(Log.Warn, behaviour, message, exception);
+
+        public void Error(LoggerBehaviour behaviour, object message) => ProcessMessage(Log.Error, behaviour, message, null);
+        public void Error(LoggerBehaviour behaviour, object message, Exception exception) => ProcessMessage(Log.Error, behaviour, message, exception);
+
+        public void Fatal(LoggerBehaviour behaviour, object message) => ProcessMessage(Log.Fatal, behaviour, message, null);
+        public void Fatal(LoggerBehaviour behaviour, object message, Exception exception) => ProcessMessage(Log.Fatal, behaviour, message, exception);
         
         private void ProcessMessage(Action<object, Exception> action, LoggerBehaviour behaviour, object message, Exception exception)
         {
