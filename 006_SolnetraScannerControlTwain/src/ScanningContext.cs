@@ -96,10 +96,10 @@ namespace Solnetra.ScannerControl.Twain
                     Data = Data,
                     UnderlyingApi = TwainManager.UnderlyingApiName,
                     Error = ScannerManagerException.From(this),
-                    Status = ScanResultStatus.Aborted
+                    Status = ScanResultStatus.Interrupted
                 };
 
-            // An error with pages already saved counts as Aborted, so those pages are kept; an
+            // An error with pages already saved counts as Interrupted, so those pages are kept; an
             // error with none counts as Failure.
             return new ScanResult
             {
@@ -109,7 +109,7 @@ namespace Solnetra.ScannerControl.Twain
                 Status = Error == null
                     ? ScanResultStatus.Success
                     : Data.Count > 0
-                        ? ScanResultStatus.Aborted
+                        ? ScanResultStatus.Interrupted
                         : ScanResultStatus.Failure
             };
         }
