@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Solnetra.ScannerControl.GUI.Forms;
+using Xunit;
+
+namespace Backend.Tests
+{
+    /// <summary>
+    /// Runs the program's message loop on MainForm.Singleton, as Program.Main does, on one STA
+    /// thread shared by every test.
+    /// </summary>
+    static class UiThread
+    {
+        private static readonly Lazy<MainForm> Form = new Lazy<MainForm>(() =>
+        {
+            MainForm form = null;
+            var ready = new ManualResetEventSlim();
+            var thread = new Thread(() =>
+            {
+                form = MainForm.Singleton;
+                ready.Set();
+                Application.Run(form);
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.Wait();
+            return form;
+        });
+
+        public static T Run<T>(Func<T> action) => (T)Form.Value.Invoke(action);
+
+        public static void Run(Action action) => Form.Value.Invoke(action);
+
+        public static void WaitFor(Func<bool> condition)
+        {
+            var until = DateTime.Now.AddSeconds(20);
+            while (!Run(condition))
+            {
+                Assert.True(DateTime.Now < until, "timed out");
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// On the UI thread: handles messages and timers for the given time.
+        /// </summary>
+        public static void Pump(int milliseconds)
+        {
+            var until = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < until)
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+        }
+
+        public static ScanForm OpenScanForm(string scannerName)
+        {
+            return Run(() =>
+            {
+                var form = new ScanForm();
+                form.Show();
+                form.ScannerList.SelectedItem = form.ScannerList.Items.Cast<Solnetra.ScannerControl.GUI.Models.ScannerListItem>()
+                    .Single(s => s.Name == scannerName);
+                return form;
+            });
+        }
+
+        public static void Scan(ScanForm form)
+        {
+            Run(() => form.ScanButton.PerformClick());
+            WaitFor(() => form.ScanButton.Enabled);
+        }
+    }
+}
