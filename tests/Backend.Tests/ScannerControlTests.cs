@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Net;
@@ -11,6 +12,7 @@ using Xunit;
 
 namespace Backend.Tests
 {
+    [Collection("UI")]
     public class ScannerControlTests
     {
         public ScannerControlTests()
@@ -55,8 +57,9 @@ namespace Backend.Tests
             TestFolders.NewScanner("Empty", "Maker");
             var form = UiThread.OpenScanForm("Empty");
 
-            UiThread.Run(() => form.ScanButton.PerformClick());
-            UiThread.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.Owner == form || f.GetType().Name == "MessageBoxForm"));
+            // Posted, since a scan that ends at once shows its message box inside the click.
+            UiThread.Run(() => form.BeginInvoke((Action)form.ScanButton.PerformClick));
+            UiThread.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"));
             var result = ScanController.CompleteScan(false);
             UiThread.Run(() => Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "MessageBoxForm").Close());
             UiThread.WaitFor(() => form.ScanButton.Enabled);

@@ -7,17 +7,24 @@ using Xunit;
 
 namespace Backend.Tests
 {
+    [CollectionDefinition("UI")]
+    public class UiCollection : ICollectionFixture<UiThread>
+    {
+    }
+
     /// <summary>
     /// Runs the program's message loop on MainForm.Singleton, as Program.Main does, on one STA
-    /// thread shared by every test.
+    /// thread shared by the tests of the UI collection, and closes it after them.
     /// </summary>
-    static class UiThread
+    public class UiThread : IDisposable
     {
+        private static Thread _thread;
+
         private static readonly Lazy<MainForm> Form = new Lazy<MainForm>(() =>
         {
             MainForm form = null;
             var ready = new ManualResetEventSlim();
-            var thread = new Thread(() =>
+            var thread = _thread = new Thread(() =>
             {
                 form = MainForm.Singleton;
                 ready.Set();
@@ -28,6 +35,18 @@ namespace Backend.Tests
             ready.Wait();
             return form;
         });
+
+        public void Dispose()
+        {
+            if (!Form.IsValueCreated)
+                return;
+            Run(() =>
+            {
+                Form.Value.Dispose();
+                Application.ExitThread();
+            });
+            _thread.Join();
+        }
 
         public static T Run<T>(Func<T> action) => (T)Form.Value.Invoke(action);
 
@@ -56,7 +75,7 @@ namespace Backend.Tests
             }
         }
 
-        public static ScanForm OpenScanForm(string scannerName)
+        internal static ScanForm OpenScanForm(string scannerName)
         {
             return Run(() =>
             {
@@ -68,7 +87,7 @@ namespace Backend.Tests
             });
         }
 
-        public static void Scan(ScanForm form)
+        internal static void Scan(ScanForm form)
         {
             Run(() => form.ScanButton.PerformClick());
             WaitFor(() => form.ScanButton.Enabled);
