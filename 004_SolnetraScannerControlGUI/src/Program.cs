@@ -11,7 +11,10 @@ namespace Solnetra.ScannerControl.GUI
     {
       Application.EnableVisualStyles();
       Application.SetCompatibleTextRenderingDefault(false);
-      Application.Run(MainForm.Singleton);
+      // MainForm never shows, and Mono's message loop stops firing timers when it runs on a main
+      // form that stays hidden, so the loop runs on its own and ends when MainForm closes.
+      MainForm.Singleton.FormClosed += (sender, args) => Application.ExitThread();
+      Application.Run();
     }
   }
 }

@@ -13,8 +13,8 @@ namespace Backend.Tests
     }
 
     /// <summary>
-    /// Runs the program's message loop on MainForm.Singleton, as Program.Main does, on one STA
-    /// thread shared by the tests of the UI collection, and closes it after them.
+    /// Starts the program through its entry point on one STA thread shared by the tests of the UI
+    /// collection, and ends it after them.
     /// </summary>
     public class UiThread : IDisposable
     {
@@ -28,7 +28,7 @@ namespace Backend.Tests
             {
                 form = MainForm.Singleton;
                 ready.Set();
-                Application.Run(form);
+                form.GetType().Assembly.EntryPoint.Invoke(null, null);
             }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
@@ -40,6 +40,7 @@ namespace Backend.Tests
         {
             if (!Form.IsValueCreated)
                 return;
+            // Mono ignores Close on a disabled form such as MainForm, so the loop is ended here.
             Run(() =>
             {
                 Form.Value.Dispose();
