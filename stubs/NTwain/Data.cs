@@ -11,7 +11,6 @@ namespace NTwain.Data
 
     public enum DataGroups
     {
-        Control = 1,
         Image = 2
     }
 
@@ -36,7 +35,6 @@ namespace NTwain.Data
     /// <summary>Condition codes with the numbers that the TWAIN specification gives them.</summary>
     public enum ConditionCode
     {
-        Success = 0,
         Bummer = 1,
         LowMemory = 2,
         NoDS = 3,
@@ -45,7 +43,6 @@ namespace NTwain.Data
         BadCap = 6,
         BadProtocol = 9,
         BadValue = 10,
-        SeqError = 11,
         BadDest = 12,
         CapUnsupported = 13,
         CapBadOperation = 14,
@@ -73,11 +70,9 @@ namespace NTwain.Data
 
     public class TWIdentity
     {
-        public string ProductName { get; private set; }
-
         public static TWIdentity CreateFromAssembly(DataGroups supportedGroups, Assembly assembly)
         {
-            return new TWIdentity { ProductName = assembly.GetName().Name };
+            return new TWIdentity();
         }
     }
 }

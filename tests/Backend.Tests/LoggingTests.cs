@@ -111,5 +111,29 @@ namespace Backend.Tests
             Assert.Contains("\"$ExceptionType\": \"System.InvalidOperationException\"", message);
             Assert.Equal("plain", events[1].RenderedMessage);
         }
+
+        class ThrowingFormatter : IExceptionFormatter
+        {
+            public string Format(Exception exception) => throw new InvalidOperationException("cannot format");
+        }
+
+        [Fact]
+        public void Log4NetWriter_FailingFormatterWarnsAndKeepsException()
+        {
+            var memory = new MemoryAppender();
+            var logger = LoggerEx.GetBuilder()
+                .SetFormatter(new ThrowingFormatter())
+                .UseLog4Net(o => o.ConfigureByHand(() => memory))
+                .Build();
+            var exception = new Exception("original");
+
+            logger.Fatal("failed", exception);
+
+            var events = memory.GetEvents();
+            Assert.Equal("Error when serializing exception.", events[0].RenderedMessage);
+            Assert.Equal("cannot format", events[0].ExceptionObject.Message);
+            Assert.Equal("failed", events[1].RenderedMessage);
+            Assert.Same(exception, events[1].ExceptionObject);
+        }
     }
 }
