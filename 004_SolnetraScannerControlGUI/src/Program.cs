@@ -14,6 +14,8 @@ namespace Solnetra.ScannerControl.GUI
       // MainForm never shows, and Mono's message loop stops firing timers when it runs on a main
       // form that stays hidden, so the loop runs on its own and ends when MainForm closes.
       MainForm.Singleton.FormClosed += (sender, args) => Application.ExitThread();
+      // Mono ignores Close on a disabled form, so the tray menu's Exit needs MainForm enabled.
+      MainForm.Singleton.Enabled = true;
       Application.Run();
     }
   }

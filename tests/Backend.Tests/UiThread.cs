@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Solnetra.ScannerControl.GUI.Forms;
@@ -40,13 +41,10 @@ namespace Backend.Tests
         {
             if (!Form.IsValueCreated)
                 return;
-            // Mono ignores Close on a disabled form such as MainForm, so the loop is ended here.
-            Run(() =>
-            {
-                Form.Value.Dispose();
-                Application.ExitThread();
-            });
-            _thread.Join();
+            var trayIcon = (NotifyIcon)typeof(MainForm)
+                .GetField("TrayIcon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form.Value);
+            Run(() => trayIcon.ContextMenu.MenuItems.Cast<MenuItem>().Single(i => i.Text == "Exit").PerformClick());
+            Assert.True(_thread.Join(TimeSpan.FromSeconds(5)), "the tray menu's Exit did not end the program");
         }
 
         public static T Run<T>(Func<T> action) => (T)Form.Value.Invoke(action);

@@ -56,6 +56,8 @@ namespace Solnetra.ScannerControl.GUI.Forms
       if (disposing)
       {
         components?.Dispose();
+        // Mono's NotifyIcon does not join the container it is given, so it is disposed here too.
+        TrayIcon.Dispose();
         serviceHost?.Dispose();
       }
 
