@@ -47,6 +47,46 @@ namespace Backend.Tests
             handler(image, image.PictureBox, new MouseEventArgs(MouseButtons.Left, 1, location.X, location.Y, 0));
         }
 
+        private static System.Collections.Generic.List<GalleryPanelImage> Images(DraggableGalleryPanel gallery)
+        {
+            return ((GalleryPanelImageCollection)typeof(DraggableGalleryPanel)
+                .GetField("_imageCollection", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(gallery)).GalleryImages;
+        }
+
+        private static void KeyDown(Form form, Keys keys)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { new KeyEventArgs(keys) });
+        }
+
+        [Fact]
+        public void Enter_ShowsTheOneSelectedPageAtFullSize()
+        {
+            var form = UiThread.OpenScanForm("Office");
+            UiThread.Scan(form);
+
+            UiThread.Run(() =>
+            {
+                var gallery = form.Gallery;
+                var images = Images(gallery);
+                Click(gallery.Picture_MouseDown, images[1], new Point(5, 5));
+                Click(gallery.Picture_MouseUp, images[1], new Point(5, 5));
+                KeyDown(form, Keys.Enter);
+                var preview = Assert.Single(form.OwnedForms);
+                Assert.Equal(Sizes[1], preview.Controls.OfType<PictureBox>().Single().Image.Size);
+                preview.Close();
+
+                KeyDown(form, Keys.ControlKey | Keys.Control);
+                Click(gallery.Picture_MouseDown, images[2], new Point(5, 5));
+                Click(gallery.Picture_MouseUp, images[2], new Point(5, 5));
+                KeyDown(form, Keys.Enter);
+                Assert.Equal(2, gallery.SelectedImagesNum);
+                Assert.Empty(form.OwnedForms);
+                form.Close();
+            });
+        }
+
         [Fact]
         public void Done_ExportsArrangedPagesAsPdf()
         {
@@ -56,9 +96,7 @@ namespace Backend.Tests
             UiThread.Run(() =>
             {
                 var gallery = form.Gallery;
-                var images = ((GalleryPanelImageCollection)typeof(DraggableGalleryPanel)
-                    .GetField("_imageCollection", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .GetValue(gallery)).GalleryImages;
+                var images = Images(gallery);
                 var third = images[2];
                 Click(gallery.Picture_MouseDown, third, new Point(5, 5));
                 UiThread.Pump(400);

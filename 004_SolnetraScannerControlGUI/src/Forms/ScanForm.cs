@@ -43,6 +43,14 @@ namespace Solnetra.ScannerControl.GUI.Forms
       ExportFormatList.SelectedItem = _settings.SelectedExportFormat;
       QualityInput.Value = Math.Max(QualityInput.Minimum, Math.Min(QualityInput.Maximum, _settings.SelectedExportQuality));
       NoUiCheckBox.Checked = _settings.ScanUiDisabled;
+
+      // Modeless, since a double-click arrives between the gallery's mouse-down and mouse-up and a
+      // modal dialog there would leave its hold-to-drag timer running.
+      Gallery.ImageDoubleClick = Gallery.ImageEnterKey = (sender, key) => new Form
+      {
+        Text = "Преглед на страница",
+        Controls = { new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, Image = Pages[key] } }
+      }.Show(this);
     }
 
     private async void ScanButton_Click(object sender, EventArgs e)
