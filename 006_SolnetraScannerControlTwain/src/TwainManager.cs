@@ -34,7 +34,9 @@ namespace Solnetra.ScannerControl.Twain
             try
             {
                 // The context is built before the session opens so its handlers are attached
-                // before any state change or transfer can fire.
+                // before any state change or transfer can fire. The lock keeps a second scan from
+                // sharing the session until this one has closed it.
+                lock (_session)
                 using (var scanningContext = new ScanningContext(_session, quality))
                 using (_session.OpenInScope())
                 {

@@ -19,6 +19,11 @@ namespace Solnetra.Backup.Client.JavaWrapper.Service {
         private readonly object _jesusLock = new object();
 
         /// <summary>
+        /// Held while the script runs
+        /// </summary>
+        private static readonly object _executeLock = new object();
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="JavaWrapperService"/> class.
         /// </summary>
         public JavaWrapperService() {
@@ -61,6 +66,12 @@ namespace Solnetra.Backup.Client.JavaWrapper.Service {
         /// The state.
         /// </param>
         public static void Execute(object state) {
+            // A tick that comes while the script still runs is skipped, so the script never runs
+            // beside itself.
+            if (!Monitor.TryEnter(_executeLock)) {
+                return;
+            }
+
             try {
                 var path = Configuration.ExecutePath;
                 // With /c, cmd.exe exits when the script ends, so waiting on cmd.exe waits for the
@@ -71,6 +82,9 @@ namespace Solnetra.Backup.Client.JavaWrapper.Service {
                 // Catches everything because an exception left unhandled in a timer callback would
                 // end the service process.
                 LoggingHelper.Fatal("Failed to tun command!", ex);
+            }
+            finally {
+                Monitor.Exit(_executeLock);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Solnetra.Logging;
 using Solnetra.Logging.log4net;
 using log4net.Config;
@@ -61,9 +62,9 @@ namespace Solnetra.Backup.Common
         /// </summary>
         public static string GetCommunicationString(this DateTime date)
         {
-            // Uses the current culture, so a culture with another time separator can produce text
-            // FromCommunicationString will not parse. The offset and milliseconds are dropped.
-            return date.ToString("yyyy-MM-dd HH:mm:ss");
+            // The invariant culture keeps ':' and the Gregorian year whatever the current culture,
+            // as FromCommunicationString expects. The offset and milliseconds are dropped.
+            return date.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -73,7 +74,7 @@ namespace Solnetra.Backup.Common
         {
             // Colons and spaces are replaced because they are not allowed in Windows file names.
             // Example: 2024-03-05_14-07-09.
-            return date.ToString("yyyy-MM-dd_HH-mm-ss");
+            return date.ToString("yyyy-MM-dd_HH-mm-ss", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

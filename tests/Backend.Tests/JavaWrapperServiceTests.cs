@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using log4net;
 using log4net.Appender;
 using log4net.Core;
@@ -35,6 +36,15 @@ namespace Backend.Tests
                 JavaWrapperService.Execute(null);
                 var fatal = memory.GetEvents().Single(e => e.Level == Level.Fatal);
                 Assert.Contains("Exit code: 3", fatal.RenderedMessage);
+
+                File.WriteAllText(script, "#!/bin/sh\necho run >> runs.txt\nsleep 1\n");
+                var first = new Thread(() => JavaWrapperService.Execute(null));
+                first.Start();
+                while (!File.Exists(Path.Combine(folder, "runs.txt")))
+                    Thread.Sleep(10);
+                JavaWrapperService.Execute(null);
+                first.Join();
+                Assert.Single(File.ReadAllLines(Path.Combine(folder, "runs.txt")));
             }
             finally
             {

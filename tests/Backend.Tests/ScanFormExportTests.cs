@@ -98,12 +98,22 @@ namespace Backend.Tests
                 var gallery = form.Gallery;
                 var images = Images(gallery);
                 var third = images[2];
+                var painted = new System.Collections.Generic.List<GalleryPanelImage>();
+                foreach (var image in images.ToList())
+                    image.PictureBox.Paint += (sender, e) => painted.Add(image);
+                typeof(Control).GetMethod("OnMouseEnter", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(images[0].PictureBox, new object[] { EventArgs.Empty });
+                Assert.Equal(new[] { images[0] }, painted);
+
                 Click(gallery.Picture_MouseDown, third, new Point(5, 5));
                 UiThread.Pump(400);
                 var overFirst = third.PictureBox.PointToClient(images[0].PictureBox.PointToScreen(new Point(10, 10)));
                 Click(gallery.Picture_MouseMove, third, overFirst);
                 UiThread.Pump(50);
+                var shifted = images.Take(2).ToList();
+                painted.Clear();
                 Click(gallery.Picture_MouseMove, third, overFirst);
+                Assert.Equal(shifted, painted.Intersect(shifted));
                 Click(gallery.Picture_MouseUp, third, overFirst);
                 Assert.Same(third, images[0]);
 

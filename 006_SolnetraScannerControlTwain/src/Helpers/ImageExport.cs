@@ -16,12 +16,12 @@ namespace Solnetra.ScannerControl.Twain.Helpers
         }
 
         /// <summary>
-        /// The JPEG codec is found by matching the format GUID against the codec list, and null
+        /// The JPEG codec is found by matching the format GUID against the encoder list, and null
         /// comes back when none matches.
         /// </summary>
         private static ImageCodecInfo GetEncoder(ImageFormat format)
         {
-            var codecs = ImageCodecInfo.GetImageDecoders();
+            var codecs = ImageCodecInfo.GetImageEncoders();
             foreach (var codec in codecs)
             {
                 if (codec.FormatID == format.Guid)

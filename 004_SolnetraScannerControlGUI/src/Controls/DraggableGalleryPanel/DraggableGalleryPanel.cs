@@ -628,6 +628,7 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
         {
             if (this._draggablePreviewControl != null && this.OwnerForm.Controls.Contains(this._draggablePreviewControl))
                 this.OwnerForm.Controls.Remove(this._draggablePreviewControl);//Remove the draggable preview control from the owner form
+            this._draggablePreviewControl?.Dispose();//Dispose the previous draggable preview control
             this._draggableGalleryImage = draggableGalleryImage;//Set the draggable image to new dragga image
             // Screen position is converted to form client coordinates because the preview is a
             // child of the owner form.

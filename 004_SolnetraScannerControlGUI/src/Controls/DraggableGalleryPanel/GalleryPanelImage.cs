@@ -75,6 +75,8 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
         }
 
         e.Graphics.DrawRectangle(borderPen, rectangle);
+        borderPen.Dispose();
+        borderPen2.Dispose();
       }
 
       if (ParentPanel.OrderNumberSettings.Enabled && (Hovered || !ParentPanel.OrderNumberSettings.DrawOnlyOnHover))
@@ -96,7 +98,11 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
         // below 1; a 10 pt font that is too wide tries 9.5, then 9, and so on.
         while (((width < 0) || (height < 0)) && numberFont.Size >= 1)
         {
-          numberFont = new Font(numberFont.Name, numberFont.Size - 0.5f, numberFont.Style);
+          var smallerFont = new Font(numberFont.Name, numberFont.Size - 0.5f, numberFont.Style);
+          // Only the fonts made here are disposed; the settings' font stays in use.
+          if (numberFont != ParentPanel.OrderNumberSettings.Font)
+            numberFont.Dispose();
+          numberFont = smallerFont;
           textSize = e.Graphics.MeasureString(number, numberFont);
           width = drawnRect.Width - textSize.Width;
           height = drawnRect.Height - textSize.Height;
@@ -126,6 +132,11 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
 
         // text
         e.Graphics.DrawString(number, numberFont, textBrush, textRect);
+        textBrush.Dispose();
+        rectBrush.Dispose();
+        rectPen.Dispose();
+        if (numberFont != ParentPanel.OrderNumberSettings.Font)
+          numberFont.Dispose();
       }
     }
 
@@ -186,9 +197,9 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
 
         _hovered = value;
 
-        // Only the number settings decide here; a hover-only border does not trigger a repaint by
-        // itself.
-        if (ParentPanel.OrderNumberSettings.Enabled && ParentPanel.OrderNumberSettings.DrawOnlyOnHover)
+        // Repaints when the number or the border is drawn only on hover.
+        if ((ParentPanel.OrderNumberSettings.Enabled && ParentPanel.OrderNumberSettings.DrawOnlyOnHover) ||
+            (ParentPanel.ImageBorderSettings.Enabled && ParentPanel.ImageBorderSettings.DrawOnlyOnHover))
         {
           PictureBox.Refresh();
         }

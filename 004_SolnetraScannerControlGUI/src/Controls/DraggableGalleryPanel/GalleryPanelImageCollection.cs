@@ -71,10 +71,13 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
                 this.GalleryImages[i].OrderNumber = i;//Set new image order number
                 if (currentOrderNum < newOrderNum)
                 {
-                    // Only moves toward the end refresh the shifted range.
+                    // Refreshes the images the move shifted: those before the new slot when moving
+                    // toward the end, those after it when moving toward the start.
                     if (i >= currentOrderNum && i < newOrderNum)
                         this.GalleryImages[i].PictureBox.Refresh();//Refresh the range images
                 }
+                else if (i > newOrderNum && i <= currentOrderNum)
+                    this.GalleryImages[i].PictureBox.Refresh();//Refresh the range images
             }
             // Keeps the dragged image's slot blank at its new position while the floating preview
             // is shown.

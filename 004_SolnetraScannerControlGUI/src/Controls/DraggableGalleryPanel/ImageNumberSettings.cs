@@ -14,7 +14,7 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
     /// <summary>
     /// If the named font is not installed, GDI+ substitutes a default family rather than failing.
     /// </summary>
-    private Font _font = new Font("Aerial", 14, FontStyle.Bold);
+    private Font _font = new Font("Arial", 14, FontStyle.Bold);
     private DrawnElementPosition _position = DrawnElementPosition.BottomRight;
     private Size _rectangleSize = new Size(32, 32);
 
