@@ -54,11 +54,13 @@ namespace Backend.Tests
                 .GetValue(gallery)).GalleryImages;
         }
 
-        private static void KeyDown(Form form, Keys keys)
+        private static void Raise(Control control, string handler, EventArgs e)
         {
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { new KeyEventArgs(keys) });
+            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { e });
         }
+
+        private static void KeyDown(Form form, Keys keys) => Raise(form, "OnKeyDown", new KeyEventArgs(keys));
 
         [Fact]
         public void Enter_ShowsTheOneSelectedPageAtFullSize()
@@ -99,10 +101,9 @@ namespace Backend.Tests
                 var images = Images(gallery);
                 var third = images[2];
                 var painted = new System.Collections.Generic.List<GalleryPanelImage>();
-                foreach (var image in images.ToList())
+                foreach (var image in images)
                     image.PictureBox.Paint += (sender, e) => painted.Add(image);
-                typeof(Control).GetMethod("OnMouseEnter", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(images[0].PictureBox, new object[] { EventArgs.Empty });
+                Raise(images[0].PictureBox, "OnMouseEnter", EventArgs.Empty);
                 Assert.Equal(new[] { images[0] }, painted);
 
                 Click(gallery.Picture_MouseDown, third, new Point(5, 5));
