@@ -16,7 +16,7 @@ namespace Solnetra.Backup.Client.JavaWrapper.Service {
         /// <summary>
         /// Timer lock object
         /// </summary>
-        private readonly object _jesusLock = new object();
+        private readonly object _timerLock = new object();
 
         /// <summary>
         /// Held while the script runs
@@ -40,7 +40,7 @@ namespace Solnetra.Backup.Client.JavaWrapper.Service {
         }
 
         protected override void OnStop() {
-            lock (this._jesusLock) {
+            lock (this._timerLock) {
                 if (this._timer == null) {
                     return;
                 }
