@@ -250,7 +250,7 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
                 this.Invalidate();//Refresh the panel
                 // Deferred projection over the materialized list, so later enumeration stays
                 // consistent.
-                return deleted.Select(deleted1 => deleted1.Key);//Return the deleted image keys
+                return deleted.Select(deletedImage => deletedImage.Key);//Return the deleted image keys
             }
             catch
             {
@@ -499,15 +499,15 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
                     this.ImageDraggingStarted?.Invoke(this, EventArgs.Empty);//Raise the image dragging started event
                     // Assumes the child control index equals the order number, as ReloadPreviews
                     // keeps it.
-                    var betterImage = this.Controls[this._draggableGalleryImage.OrderNumber];//Get the control image
+                    var imageControl = this.Controls[this._draggableGalleryImage.OrderNumber];//Get the control image
                     this._currentOrderNum = this._draggableGalleryImage.OrderNumber;//Set current image order number
-                    var catchedImage = betterImage as PictureBox;//Get the winforms picturebox control
-                    if (catchedImage != null)
+                    var imagePictureBox = imageControl as PictureBox;//Get the winforms picturebox control
+                    if (imagePictureBox != null)
                     {
                         // Blanks the original thumbnail so only the floating copy is visible while
                         // it moves.
-                        catchedImage.Image = null;//Empty the winforms control
-                        catchedImage.Refresh();//Refresh the winforms control
+                        imagePictureBox.Image = null;//Empty the winforms control
+                        imagePictureBox.Refresh();//Refresh the winforms control
                     }
                     // Hosted on the owner form, not the panel, so the preview can move outside the
                     // panel's clip area.
@@ -538,10 +538,10 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
                 return;
             this.ImageDraggingStopped?.Invoke(this, EventArgs.Empty);//Raise the image dragging stopped event
             // Uses _currentOrderNum because the dragged image may have been moved during the drag.
-            var betterImage = this._imageCollection.GalleryImages[this._currentOrderNum];//Get the better image by the current order num
-            betterImage.RefreshAndShowPreview();//Refresh the picturebox
+            var draggedImage = this._imageCollection.GalleryImages[this._currentOrderNum];//Get the dragged image by the current order num
+            draggedImage.RefreshAndShowPreview();//Refresh the picturebox
             // Re-selecting keeps the highlight on the image at its new position.
-            this.SelectGalleryImage(betterImage);//Select the catched image
+            this.SelectGalleryImage(draggedImage);//Select the dragged image
             this._draggingGalleryImage = false;//Set dragging gallery image to false
             this.OwnerForm.Controls.Remove(this._draggablePreviewControl);//Remove the preview from form
             this._lastMouseLocation = new Vector2();//Clear last mouse location

@@ -54,7 +54,7 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
     private void PictureBoxOnPaint(object sender, PaintEventArgs e)
     {
       // The border shows only while hovered, unless DrawOnlyOnHover is false.
-      if (ParentPanel.ImageBorderSettings.Enabled && ((Hovered  == true) || (ParentPanel.ImageBorderSettings.DrawOnlyOnHover == false)))
+      if (ParentPanel.ImageBorderSettings.Enabled && (Hovered || !ParentPanel.ImageBorderSettings.DrawOnlyOnHover))
       {
         Rectangle rectangle = ((PictureBox) sender).ClientRectangle;
         // Shrinks by one pixel, because DrawRectangle paints one pixel past Width and Height and
@@ -65,18 +65,18 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
                           DashStyle = ParentPanel.ImageBorderSettings.Style
                         };
 
-        Pen borderPen2 = new Pen(ParentPanel.ImageBorderSettings.SecondaryColor, ParentPanel.ImageBorderSettings.Width);
+        Pen backgroundBorderPen = new Pen(ParentPanel.ImageBorderSettings.SecondaryColor, ParentPanel.ImageBorderSettings.Width);
 
         // The solid secondary pen goes first so the gaps of the dashed primary line show it
         // beneath.
         if (ParentPanel.ImageBorderSettings.DrawBorderBackground)
         {
-          e.Graphics.DrawRectangle(borderPen2, rectangle);
+          e.Graphics.DrawRectangle(backgroundBorderPen, rectangle);
         }
 
         e.Graphics.DrawRectangle(borderPen, rectangle);
         borderPen.Dispose();
-        borderPen2.Dispose();
+        backgroundBorderPen.Dispose();
       }
 
       if (ParentPanel.OrderNumberSettings.Enabled && (Hovered || !ParentPanel.OrderNumberSettings.DrawOnlyOnHover))

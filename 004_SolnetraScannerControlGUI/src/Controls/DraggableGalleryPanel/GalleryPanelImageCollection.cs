@@ -60,11 +60,11 @@ namespace Solnetra.ScannerControl.GUI.Controls.DraggableGalleryPanel
         {
             if (newOrderNum == currentOrderNum)
                 return;
-            var gallery = this.GalleryImages[currentOrderNum];//Get the old gallery image
+            var galleryImage = this.GalleryImages[currentOrderNum];//Get the old gallery image
             this.GalleryImages.RemoveAt(currentOrderNum);//Remove the old gallery image
             // After RemoveAt, Insert at newOrderNum places the image at that final position in
             // either direction. Example: moving 1 to 3 in [A,B,C,D] gives [A,C,D,B].
-            this.GalleryImages.Insert(newOrderNum, gallery);//Insert gallery image to new index
+            this.GalleryImages.Insert(newOrderNum, galleryImage);//Insert gallery image to new index
             for (int i = 0; i < this.GalleryImages.Count; i++)
             {
                 // Renumbers every image so OrderNumber always equals the list index.
