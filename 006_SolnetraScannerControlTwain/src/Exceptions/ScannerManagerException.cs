@@ -34,7 +34,7 @@ namespace Solnetra.ScannerControl.Twain.Exceptions
         internal static ScannerManagerException From(ScanningContext context)
         {
             return new ScannerManagerException(context.Error, 
-                context.ErrorCode == null ? null : (int?) context.ErrorCode, 
+                (int?) context.ErrorCode, 
                 TwainErrorHelper.GetErrorMessage(context.ErrorCode));
         }
     }
